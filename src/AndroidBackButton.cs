@@ -27,7 +27,7 @@ public class AndroidBackButton : MonoBehaviour {
 					// Si se presiona back cuando el pause está activo quiere decir que quiere volver a la pantalla de niveles
 					// En ese caso se destruye el levelManager y se abre la misma
 					Destroy(LevelManager.getPtr().gameObject);
-					Application.LoadLevel((int)GameManager.Scenes.eMenuLevels);
+					Application.LoadLevel((int)GameManager.Scenes.eMainMenu);
 					// Time has to run again, since the pause had frozen it at 0.
 					Time.timeScale = 1;
 				}
