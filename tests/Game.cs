@@ -29,5 +29,22 @@ public static class Game
 		return output.ToString();
 	}
 
-	public static GameObject Find(string path) { return GameObject.Find(path); }
+	/// <summary>Straight into a race of the given mode, world and level, as a level press loads it.</summary>
+	public static void Race(ButtonGUI.Buttons mode, int world, int level)
+	{
+		GameManager gm = GameManager.getPtr();
+		gm.setMode(mode);
+		gm.setSelectedWorld(world);
+		gm.setSelectedLevel(level);
+		Application.LoadLevel(gm.getNumSceneByLevel(level));
+		Run("wait 0.2");
+	}
+}
+
+public static class View
+{
+	public static bool Shown(string path) { return GameObject.Find(path) != null; }
+	public static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+	public static int Depth(string path) { return GameObject.Find(path).GetComponent<UISprite>().depth; }
+	public static AnimationState CameraClip(string clip) { return Camera.main.animation[clip]; }
 }

@@ -43,7 +43,7 @@ public class EventDispatcher : MonoBehaviour
 public class SA_Singleton<T> : EventDispatcher where T : MonoBehaviour
 {
 	static T _instance;
-	static bool destroyed;
+	static bool wasDestroyed;
 
 	public static T instance
 	{
@@ -58,13 +58,13 @@ public class SA_Singleton<T> : EventDispatcher where T : MonoBehaviour
 					DontDestroyOnLoad(go);
 					_instance = (T)go.AddComponent(typeof(T));
 				}
-				destroyed = false;
+				wasDestroyed = false;
 			}
 			return _instance;
 		}
 	}
 
-	public static bool IsDestroyed { get { return destroyed || _instance == null; } }
+	public static bool IsDestroyed { get { return wasDestroyed || _instance == null; } }
 
-	protected virtual void OnDestroy() { destroyed = true; }
+	protected virtual void OnDestroy() { wasDestroyed = true; }
 }

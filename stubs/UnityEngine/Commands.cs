@@ -53,6 +53,7 @@ namespace UnityEngine
 				case "quit": Application.Quit(); break;
 				default: Console.WriteLine("unknown command: " + words[0]); break;
 			}
+			Starts();
 		}
 
 		static KeyCode ParseKey(string name) { return (KeyCode)Enum.Parse(typeof(KeyCode), name, true); }
