@@ -85,6 +85,7 @@ public class GameManager : MonoBehaviour {
 			DontDestroyOnLoad(gameObject);
 			// Set the static instance.
 			_instance = this;
+			SA_Singleton<GooglePlayManager>.instance.addEventListener("score_submited", OnScoreSubmited);
 			
 			// Must run before the _allLevels override, which would otherwise be overwritten by
 			// saved values.
