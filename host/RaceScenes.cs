@@ -28,6 +28,9 @@ public static class RaceScenes
 			GameObject room = Make("PhotonRoom");
 			room.AddComponent<PhotonView>();
 			room.AddComponent<PhotonRoom>().isJoining = true;
+			GameObject loading = Make("LoadingMsg", room);
+			loading.AddComponent<UISprite>();
+			loading.AddComponent<LoadingMsg>();
 			return room;
 		});
 	}
@@ -78,6 +81,10 @@ public static class RaceScenes
 		photonPlay.playerPrefabs = new GameObject[BikePrefabs.Length];
 		for (int i = 0; i < BikePrefabs.Length; i++) photonPlay.playerPrefabs[i] = Engine.Prefab(BikePrefabs[i]);
 		Make("LevelManager").AddComponent<LevelManager>().phoplay = photonPlay;
+		// Nothing in a race turns it on: it is there for a room object made while a room is open.
+		GameObject roomMngr = Make("PhotonRoomMngr");
+		roomMngr.SetActive(false);
+		roomMngr.AddComponent<PhotonRoomMngr>();
 
 		GameObject camera = Make("Main Camera", null, 0, 2, -20);
 		camera.tag = "MainCamera";

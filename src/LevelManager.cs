@@ -239,7 +239,9 @@ public class LevelManager : MonoBehaviour {
 	public Vector3 getRespawnPosition() {
 		_currentTime = _timeInCheckPoint;
 		_currentScore = _scoreInCheckPoint;
-		_motorCycle.SetScore(_currentScore);
+		if (_motorCycle != null) {
+			_motorCycle.SetScore(_currentScore);
+		}
 		_currentStars = _starsInCheckPoint;
         Debug.Log("getRespawnPosition. Stars: " + _currentStars);
 		_currentStarsCatched.star1 = _starsCatchedInCheckPoint.star1;

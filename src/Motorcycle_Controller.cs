@@ -26,7 +26,9 @@ public class Motorcycle_Controller : MonoBehaviour {
 	}
 
 	void Update() {
-		if (_crashed || _finished) {
+		// The bike rides only while the race's HUD shows: a pause, a fall and the results hide it.
+		if (_crashed || _finished || !LevelManager.getPtr().getPanelHUD().gameObject.activeSelf) {
+			_speed = 0;
 			return;
 		}
 		float dt = Time.deltaTime;
@@ -83,8 +85,9 @@ public class Motorcycle_Controller : MonoBehaviour {
 	}
 
 	void OnTriggerEnter(Collider other) {
-		// A checkpoint already passed (the one respawned at, or a copy of it) is not passed again.
-		if (other.tag == "CheckPoint" && System.Convert.ToInt32(other.name.Substring(10, 2)) > LevelManager.getPtr()._currentCheckPoint) {
+		// Only the player's own bike passes checkpoints, and one already passed (the one respawned
+		// at, or a copy of it) is not passed again.
+		if (enabled && other.tag == "CheckPoint" && System.Convert.ToInt32(other.name.Substring(10, 2)) > LevelManager.getPtr()._currentCheckPoint) {
 			LevelManager.getPtr().setCheckPointPass(other.gameObject);
 		}
 	}

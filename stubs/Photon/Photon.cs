@@ -1,6 +1,6 @@
 // Stand-in for Photon PUN, the client of the two-player relay: connection state, rooms, players,
 // views with RPCs and serialization, network Instantiate and Destroy, level sync. It talks to the
-// relay in stubs/PhotonServer (PHOTON_SERVER, default 127.0.0.1:5055).
+// relay in stubs/PhotonServer through PhotonNetwork.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -68,7 +68,8 @@ public class PhotonView : Photon.MonoBehaviour
 	public int viewID;
 	public int ownerId;
 	public object[] instantiationData;
-	public bool isMine { get { return ownerId == 0 || (PhotonNetwork.player != null && ownerId == PhotonNetwork.player.ID); } }
+	// A scene's view belongs to the master client; an instantiated one to the player who made it.
+	public bool isMine { get { return ownerId == 0 ? !PhotonNetwork.connected || PhotonNetwork.isMasterClient : ownerId == PhotonNetwork.player.ID; } }
 
 	public void RPC(string methodName, PhotonTargets target, params object[] parameters)
 	{
@@ -100,6 +101,9 @@ public class SupportLogging : UnityEngine.MonoBehaviour
 	{
 		if (LogTrafficStats) Repeat();
 	}
+
+	void OnConnectedToPhoton() { Debug.Log("SupportLogger OnConnectedToPhoton, " + PhotonNetwork.NetworkStatsString()); }
+	void OnJoinedRoom() { Debug.Log("SupportLogger OnJoinedRoom with " + PhotonNetwork.playerList.Length + " player(s)"); }
 
 	void Repeat() { Invoke("LogStats", 10); }
 
