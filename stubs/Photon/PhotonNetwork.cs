@@ -219,6 +219,7 @@ public static class PhotonNetwork
 	static PhotonPlayer ReadPlayer(JsonNode node)
 	{
 		PhotonPlayer p = Player((int)node["id"]) ?? new PhotonPlayer { ID = (int)node["id"] };
+		if (p == player) return p;
 		p.name = (string)node["name"];
 		foreach (KeyValuePair<string, JsonNode> prop in node["props"].AsObject()) p.customProperties[prop.Key] = Decode((string)prop.Value);
 		return p;
@@ -231,6 +232,7 @@ public static class PhotonNetwork
 			case "welcome":
 				awaiting--;
 				player.ID = (int)m["id"];
+				playerName = player.name;
 				FetchedTime((int)m["time"]);
 				connectionStateDetailed = PeerState.JoinedLobby;
 				Engine.SendToAll("OnConnectedToPhoton");
