@@ -19,9 +19,9 @@ namespace Photon
 	}
 }
 
-public enum PeerState { Uninitialized, PeerCreated, Connecting, Connected, JoinedLobby, Joined, Disconnecting, Disconnected }
+public enum PeerState { PeerCreated, Connecting, JoinedLobby, Joined }
 
-public enum PhotonTargets { All, Others, MasterClient }
+public enum PhotonTargets { Others }
 
 [AttributeUsage(AttributeTargets.Method)]
 public class RPC : Attribute { }

@@ -128,7 +128,7 @@ public static class PhotonNetwork
 
 	public static void LoadLevel(string levelName)
 	{
-		if (automaticallySyncScene && isMasterClient) SendGame("others", new JsonObject { ["t"] = "load", ["name"] = levelName });
+		if (automaticallySyncScene && isMasterClient) SendGame(new JsonObject { ["t"] = "load", ["name"] = levelName });
 		Application.LoadLevel(levelName);
 	}
 
@@ -136,7 +136,7 @@ public static class PhotonNetwork
 	{
 		if (!inRoom) { Debug.LogError("PhotonNetwork.Instantiate " + prefabName + ": not in a room"); return null; }
 		int viewId = player.ID * 1000 + (++lastViewId);
-		SendGame("others", new JsonObject { ["t"] = "inst", ["prefab"] = prefabName, ["pos"] = Encode(position), ["rot"] = Encode(rotation), ["view"] = viewId, ["data"] = Encode(data) });
+		SendGame(new JsonObject { ["t"] = "inst", ["prefab"] = prefabName, ["pos"] = Encode(position), ["rot"] = Encode(rotation), ["view"] = viewId, ["data"] = Encode(data) });
 		return Spawn(prefabName, position, rotation, viewId, player, data);
 	}
 
@@ -156,14 +156,13 @@ public static class PhotonNetwork
 	public static void Destroy(GameObject go)
 	{
 		PhotonView view = go.GetPhotonView();
-		if (view != null && inRoom) SendGame("others", new JsonObject { ["t"] = "destroy", ["view"] = view.viewID });
+		if (view != null && inRoom) SendGame(new JsonObject { ["t"] = "destroy", ["view"] = view.viewID });
 		UnityEngine.Object.Destroy(go);
 	}
 
 	internal static void SendRpc(PhotonView view, string method, PhotonTargets target, object[] parameters)
 	{
-		if (inRoom) SendGame("others", new JsonObject { ["t"] = "rpc", ["view"] = view.viewID, ["method"] = method, ["args"] = Encode(parameters) });
-		if (target == PhotonTargets.All || (target == PhotonTargets.MasterClient && isMasterClient)) CallRpc(view, method, parameters);
+		SendGame(new JsonObject { ["t"] = "rpc", ["view"] = view.viewID, ["method"] = method, ["args"] = Encode(parameters) });
 	}
 
 	internal static void SendProperties(PhotonPlayer who, ExitGames.Client.Photon.Hashtable properties)
@@ -190,9 +189,9 @@ public static class PhotonNetwork
 		catch (IOException) { }
 	}
 
-	static void SendGame(string to, JsonObject message)
+	static void SendGame(JsonObject message)
 	{
-		if (inRoom) Send(new JsonObject { ["op"] = "send", ["to"] = to, ["msg"] = message });
+		if (inRoom) Send(new JsonObject { ["op"] = "send", ["msg"] = message });
 	}
 
 	/// <summary>Once a frame: paces the frame to real time, waits for answers to requests, handles what came.</summary>
@@ -355,7 +354,7 @@ public static class PhotonNetwork
 		{
 			PhotonStream stream = new PhotonStream { isWriting = true };
 			Observe(view, stream, player);
-			if (stream.data.Count > 0) SendGame("others", new JsonObject { ["t"] = "ser", ["view"] = view.viewID, ["data"] = Encode(stream.data.ToArray()) });
+			if (stream.data.Count > 0) SendGame(new JsonObject { ["t"] = "ser", ["view"] = view.viewID, ["data"] = Encode(stream.data.ToArray()) });
 		}
 	}
 

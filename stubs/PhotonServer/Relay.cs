@@ -108,7 +108,7 @@ public class Relay
 				if (me.room == null) break;
 				JsonObject game = (JsonObject)m["msg"].DeepClone();
 				game["from"] = me.id;
-				ToRoom(me.room, (string)m["to"] == "all" ? null : me, new JsonObject { ["op"] = "game", ["msg"] = game });
+				ToRoom(me.room, me, new JsonObject { ["op"] = "game", ["msg"] = game });
 				break;
 		}
 	}

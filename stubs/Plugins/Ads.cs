@@ -4,9 +4,9 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public enum GADBannerSize { BANNER, SMART_BANNER, IAB_BANNER, IAB_MRECT }
+public enum GADBannerSize { BANNER }
 
-public enum GoogleGenger { Unknown, Male, Female }
+public enum GoogleGenger { Unknown }
 
 public class GoogleMobileAdBanner
 {

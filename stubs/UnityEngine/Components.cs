@@ -72,7 +72,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public static class AudioListener

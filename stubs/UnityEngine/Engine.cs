@@ -38,7 +38,6 @@ namespace UnityEngine
 		public static void SetLayers(params string[] names) { Array.Copy(names, layers, names.Length); }
 		public static void RegisterScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
 		public static void RegisterPrefab(string name, Func<GameObject> build) { prefabBuilders[name] = build; }
-		public static int SceneCount { get { return scenes.Count; } }
 		public static string SceneName(int index) { return scenes[index].Key; }
 		public static int SceneIndex(string name) { return scenes.FindIndex(s => s.Key == name); }
 
@@ -190,8 +189,7 @@ namespace UnityEngine
 			ParameterInfo[] ps = m.GetParameters();
 			try
 			{
-				object result = m.Invoke(mb, ps.Length == 0 ? null : new[] { arg });
-				if (result is System.Collections.IEnumerator && name == "Start") ((System.Collections.IEnumerator)result).MoveNext();
+				m.Invoke(mb, ps.Length == 0 ? null : new[] { arg });
 			}
 			catch (TargetInvocationException e)
 			{

@@ -182,7 +182,6 @@ namespace UnityEngine
 			set { Vector3 delta = value - pos; Engine.Walk(gameObject, go => go.transform.pos += delta); }
 		}
 		public Quaternion rotation { get { return rot; } set { rot = value; } }
-		public Vector3 localPosition { get { return parentField == null ? pos : pos - parentField.pos; } set { position = parentField == null ? value : parentField.pos + value; } }
 
 		public Transform parent
 		{
@@ -196,7 +195,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return parentField == null ? this : parentField.root; } }
-		public int childCount { get { return children.Count; } }
 
 		public Transform FindChild(string path)
 		{

@@ -108,7 +108,6 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out s) ? s : defaultValue;
 		}
 		public static void SetString(string key, string value) { Values[key] = value; Save(); }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
 	}
 
