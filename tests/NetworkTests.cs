@@ -41,7 +41,7 @@ public class NetworkTests
 			Game.Run("wait 5");
 			Assert.Equal("w01race01", Application.loadedLevelName);
 			bob.Run("wait 0.5", "hold UpArrow 2");
-			Game.Run("wait 0.2");
+			Game.Run("wait 0.5");
 			GameObject remote = OnlineBike(false), mine = OnlineBike(true);
 			Assert.True(remote.transform.position.x > 5);
 			Assert.False(remote.GetComponentInChildren<SkinnedMeshRenderer>().enabled);
