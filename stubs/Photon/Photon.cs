@@ -29,8 +29,6 @@ public class RPC : Attribute { }
 public class RoomInfo
 {
 	public string name;
-	public int playerCount, maxPlayers;
-	public bool open, visible;
 }
 
 public class PhotonPlayer

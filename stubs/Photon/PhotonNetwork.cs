@@ -238,7 +238,7 @@ public static class PhotonNetwork
 				Engine.SendToAll("OnJoinedLobby");
 				break;
 			case "rooms":
-				rooms = m["rooms"].AsArray().Select(r => new RoomInfo { name = (string)r["name"], playerCount = (int)r["count"], maxPlayers = (int)r["max"], open = (bool)r["open"], visible = true }).ToList();
+				rooms = m["rooms"].AsArray().Select(r => new RoomInfo { name = (string)r["name"] }).ToList();
 				break;
 			case "joined":
 				awaiting--;

@@ -141,7 +141,7 @@ public class Relay
 
 	static JsonObject RoomList()
 	{
-		JsonArray list = new JsonArray(rooms.Where(r => r.visible).Select(r => (JsonNode)new JsonObject { ["name"] = r.name, ["count"] = r.players.Count, ["max"] = r.max, ["open"] = r.open }).ToArray());
+		JsonArray list = new JsonArray(rooms.Where(r => r.visible).Select(r => (JsonNode)new JsonObject { ["name"] = r.name }).ToArray());
 		return new JsonObject { ["op"] = "rooms", ["rooms"] = list };
 	}
 

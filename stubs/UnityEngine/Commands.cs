@@ -68,9 +68,9 @@ namespace UnityEngine
 			GameObject target = go;
 			Walk(go, g => { if (target == go && g != go && g.activeInHierarchy && g.collider && g.collider.enabled) target = g; });
 			if (target != go) Console.WriteLine("the touch falls on " + target.name);
-			Send(target, "OnPress", true, true);
-			Send(target, "OnPress", false, true);
-			Send(target, "OnClick", null, true);
+			Send(target, "OnPress", true);
+			Send(target, "OnPress", false);
+			Send(target, "OnClick", null);
 			return true;
 		}
 

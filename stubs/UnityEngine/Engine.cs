@@ -199,7 +199,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static bool Send(GameObject go, string name, object arg, bool quiet)
+		internal static bool Send(GameObject go, string name, object arg)
 		{
 			bool any = false;
 			foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray()) any |= Send(mb, name, arg);
@@ -209,14 +209,14 @@ namespace UnityEngine
 		internal static void Broadcast(GameObject go, string name, object arg)
 		{
 			bool any = false;
-			Walk(go, g => { if (g.activeInHierarchy) any |= Send(g, name, arg, true); });
+			Walk(go, g => { if (g.activeInHierarchy) any |= Send(g, name, arg); });
 			if (!any) Debug.LogError("BroadcastMessage " + name + " has no receiver!");
 		}
 
 		/// <summary>Sends a message to every script of every active object.</summary>
 		public static void SendToAll(string name, object arg = null)
 		{
-			foreach (GameObject go in Live()) if (go.activeInHierarchy) Send(go, name, arg, true);
+			foreach (GameObject go in Live()) if (go.activeInHierarchy) Send(go, name, arg);
 		}
 
 		// ---- frames ----
@@ -391,8 +391,8 @@ namespace UnityEngine
 
 		static void Touch(Collider[] pair, string message)
 		{
-			if (pair[0] && pair[1]) Send(pair[0].gameObject, message, pair[1], true);
-			if (pair[0] && pair[1]) Send(pair[1].gameObject, message, pair[0], true);
+			if (pair[0] && pair[1]) Send(pair[0].gameObject, message, pair[1]);
+			if (pair[0] && pair[1]) Send(pair[1].gameObject, message, pair[0]);
 		}
 	}
 }

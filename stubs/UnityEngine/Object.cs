@@ -52,9 +52,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject go = original as GameObject ?? ((Component)original).gameObject;
-			GameObject copy = Engine.Instantiate(go, position, rotation, null);
-			return original is Component ? copy.GetComponent(original.GetType()) : copy;
+			return Engine.Instantiate((GameObject)original, position, rotation, null);
 		}
 
 		public static T FindObjectOfType<T>() where T : Object
@@ -110,7 +108,7 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void SendMessage(string methodName, object value = null) { Engine.Send(this, methodName, value, false); }
+		public void SendMessage(string methodName, object value = null) { Engine.Send(this, methodName, value); }
 		public void BroadcastMessage(string methodName, object value = null) { Engine.Broadcast(this, methodName, value); }
 
 		public static GameObject Find(string name) { return Engine.Find(name); }
