@@ -158,8 +158,7 @@ public static class MenuScenes
 			FillLevelStars stars = level.AddComponent<FillLevelStars>();
 			stars.Stars = new GameObject[3];
 			for (int s = 0; s < 3; s++) stars.Stars[s] = Sprite("Star" + (s + 1), level);
-			GameObject padlock = Sprite("Lock", level, 5);
-			padlock.AddComponent<BoxCollider>();
+			Sprite("Lock", level, 5);
 		}
 		Button("Back", levels, ButtonGUI.Buttons.eBack);
 		Make("WorldView", levels).AddComponent<CamaraWorld>();

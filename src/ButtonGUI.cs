@@ -255,6 +255,7 @@ public class ButtonGUI : MonoBehaviour {
 			if(unlockAll || GameManager.getPtr().getMode()!=Buttons.eChampionship || PhotonNetwork.connected){
 				transform.FindChild("Lock").gameObject.SetActive(false);
 			}
+			gameObject.GetComponent<BoxCollider>().enabled = !transform.FindChild("Lock").gameObject.activeSelf;
 
 			break;
 			

@@ -109,8 +109,8 @@ public class ConnectGooglePlay : Singletone<ConnectGooglePlay>
         }
 
 
-        // Connects three seconds after start; a state already connecting or connected cancels
-        // pending repeats, but connect is still called.
+        // Connects three seconds after start, unless a state already connecting or connected
+        // cancels it.
         Invoke("ConnectPlayer", 3.0f);
 
         SA_Singleton<AndroidGoogleAnalytics>.instance.StartTracking();
@@ -123,7 +123,10 @@ public class ConnectGooglePlay : Singletone<ConnectGooglePlay>
         Debug.Log("GooglePlayManager State  -> " + GooglePlayConnection.state);
 
         if (GooglePlayConnection.state == GPConnectionState.STATE_CONNECTING || GooglePlayConnection.state == GPConnectionState.STATE_CONNECTED)
+        {
             CancelInvoke("ConnectPlayer");
+            return;
+        }
 
         SA_Singleton<GooglePlayConnection>.instance.connect();
     }
@@ -168,9 +171,9 @@ public class ConnectGooglePlay : Singletone<ConnectGooglePlay>
 
         if (!SA_Singleton<GooglePlayConnection>.IsDestroyed)
         {
-            // The connection_result_received listener is never removed here.
             SA_Singleton<GooglePlayConnection>.instance.removeEventListener("player_connected", OnPlayerConnected);
             SA_Singleton<GooglePlayConnection>.instance.removeEventListener("player_disconnected", OnPlayerDisconnected);
+            SA_Singleton<GooglePlayConnection>.instance.removeEventListener("connection_result_received", OnConnectionResult);
         }
 
         if (!SA_Singleton<GooglePlayManager>.IsDestroyed)

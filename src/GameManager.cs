@@ -315,9 +315,10 @@ public class GameManager : MonoBehaviour {
 			} else {
 				Debug.Log ("LevelComplete ChampionShip");
 
-			    // Championship wins unlock the next level, held to 1..levelsPerWorld so it never
-			    // passes the world's end.
-			    _levelUnlocked = _levelSelected + 1;
+			    // Championship wins in the reached world unlock the next level, never lowering it, held
+			    // to 1..levelsPerWorld so it never passes the world's end.
+			    if (_worldSelected == _worldUnlocked)
+			        _levelUnlocked = Mathf.Max (_levelUnlocked, _levelSelected + 1);
 			    _levelUnlocked = Mathf.Clamp (_levelUnlocked, 1, _levelsPerWorld);
 
 				raceSuccessList = _raceSuccessChampionship;
@@ -357,7 +358,7 @@ public class GameManager : MonoBehaviour {
 
 		/// <summary>
 		/// Unlocks one more world and resets level unlocks to 1 once every championship level of
-		/// the selected world has a time.
+		/// the selected world has a time, when that world is the one reached.
 		/// </summary>
 		private void checkWorldUnlocked()
 		{
@@ -368,7 +369,7 @@ public class GameManager : MonoBehaviour {
 					complete=false;
 			}
 
-			if (complete) {
+			if (complete && _worldSelected == _worldUnlocked) {
 				_worldUnlocked++;
 				_levelUnlocked = 1;
 				// Achievement names run one ahead of the world just finished.

@@ -31,8 +31,8 @@ public class Hierba : MonoBehaviour {
 				Vector3 origen= aux + transform.forward*radioEfectivo*signo;
 				RaycastHit hit;
 				if(Physics.Raycast(origen, -transform.up, out hit, float.MaxValue, 1<<LayerMask.NameToLayer("Ground"))){
-					// The int Random.Range excludes its max, so the last prefab is never picked.
-					int rand= Random.Range(0, prefabs.Length-1);
+					// The int Random.Range excludes its max, so every prefab can be picked.
+					int rand= Random.Range(0, prefabs.Length);
 					GameObject go;
 					if(planta==Planta.Matojo)
 						go= Instantiate(prefabs[rand], hit.point + Vector3.up*0.45f, Quaternion.Euler( 0, Random.Range(-30f, 30f), 0)) as GameObject;

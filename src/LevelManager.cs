@@ -225,9 +225,9 @@ public class LevelManager : MonoBehaviour {
 			}
 
 			_motorCycle.levelComplete();	
-            // Invoke runs on scaled time, and the timeScale of 0 set just below stops the call
-            // from firing until the scale is raised again.
-            Invoke("ShowPubli", 1f);
+            // Shown at once: Invoke runs on scaled time, and the timeScale of 0 set just below
+            // would hold the call back until the scale is raised again.
+            ShowPubli();
 
 			Time.timeScale = 0;
 		}

@@ -19,11 +19,11 @@ internal static class TeamExtensions
             UnityEngine.Debug.LogWarning("JoinTeam was called in state: " + PhotonNetwork.connectionStateDetailed + ". Not connectedAndReady.");
         }
 
-        PunTeams.Team currentTeam = PhotonNetwork.player.GetTeam();
+        PunTeams.Team currentTeam = player.GetTeam();
         // Skips the network update when the team is unchanged.
         if (currentTeam != team)
         {
-            PhotonNetwork.player.SetCustomProperties(new ExitGames.Client.Photon.Hashtable() { { "team", (byte)team } });
+            player.SetCustomProperties(new ExitGames.Client.Photon.Hashtable() { { "team", (byte)team } });
         }
     }
 }

@@ -10,10 +10,10 @@ public class logoMitato : MonoBehaviour {
     void Update()
     {
         _timeStamp -= Time.deltaTime;
-        // Update keeps running until the new scene replaces this object, so the load and the Play
-        // call can repeat on the frames in between.
+        // Disabled once the load is requested, so the load and the Play call run only once.
         if (_timeStamp <= 0)
         {
+            enabled = false;
             Application.LoadLevel(1);
             GameObject.Find("GameManager").GetComponent<AudioSource>().Play();
         }

@@ -92,6 +92,10 @@ public class NetworkTests
 			PhotonNetwork.player.SetTeam(PunTeams.Team.red);
 			Assert.Equal(PunTeams.Team.red, PhotonNetwork.player.GetTeam());
 			Assert.Contains("'Alice' properties team=1", bob.Run("wait 0.2"));
+			PhotonPlayer other = PhotonNetwork.playerList.First(p => !p.isLocal);
+			other.SetTeam(PunTeams.Team.blue);
+			Assert.Equal(PunTeams.Team.blue, other.GetTeam());
+			Assert.Equal(PunTeams.Team.red, PhotonNetwork.player.GetTeam());
 
 			GameObject roomMngr = Engine.Live().First(g => g.name == "PhotonRoomMngr");
 			roomMngr.SetActive(true);

@@ -173,6 +173,19 @@ public class RaceTests
 		Assert.Equal(4, gm.getLevel());
 		Assert.Equal(1, gm.getWorld());
 		Assert.Equal(0, gm._raceSuccess[4]);
+
+		// A replay never lowers the reached level, and a world once finished opens the next one only once.
+		for (int level = 1; level <= 3; level++)
+		{
+			gm.setSelectedLevel(level);
+			gm.levelComplete(300, 40, 1, new GameManager.StarsCatched());
+			Assert.Equal(level < 3 ? 4 : 1, gm.getLevel());
+		}
+		Assert.Equal(2, gm.getWorld());
+		gm.setSelectedLevel(2);
+		gm.levelComplete(300, 40, 1, new GameManager.StarsCatched());
+		Assert.Equal(2, gm.getWorld());
+		Assert.Equal(1, gm.getLevel());
 	}
 
 	[Fact]

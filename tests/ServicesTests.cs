@@ -44,12 +44,12 @@ public class ServicesTests
 		Assert.Equal(TextAnchor.UpperRight, AndroidAdMobController.Banners.Single().anchor);
 
 		int ads = AdmobAd.Instance().shown;
-		Game.Run("hold UpArrow 13", "wait 2");
-		Assert.Equal(ads, AdmobAd.Instance().shown);
-		Game.Run("press PanelVictory/Retry", "wait 1.1");
+		Game.Run("hold UpArrow 13");
 		Assert.Equal(ads + 1, AdmobAd.Instance().shown);
-		Game.Run("press Pause", "press PanelPause/MainMenu");
+		Game.Run("press PanelVictory/Retry", "wait 1.1");
 		Assert.Equal(ads + 2, AdmobAd.Instance().shown);
+		Game.Run("press Pause", "press PanelPause/MainMenu");
+		Assert.Equal(ads + 3, AdmobAd.Instance().shown);
 	}
 
 	[Fact]
