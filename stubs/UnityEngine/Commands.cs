@@ -58,19 +58,16 @@ namespace UnityEngine
 
 		static KeyCode ParseKey(string name) { return (KeyCode)Enum.Parse(typeof(KeyCode), name, true); }
 
-		/// <summary>A touch on the object: the active child with an enabled collider on top takes it.</summary>
+		/// <summary>A touch on the object, when it is shown and has an enabled collider.</summary>
 		public static bool Press(string path)
 		{
 			GameObject go = Find(path);
 			if (go == null) { Console.WriteLine("refused: " + path + " is not shown"); return false; }
 			Collider own = go.GetComponent<Collider>();
 			if (own == null || !own.enabled) { Console.WriteLine("refused: " + path + " takes no touch"); return false; }
-			GameObject target = go;
-			Walk(go, g => { if (target == go && g != go && g.activeInHierarchy && g.collider && g.collider.enabled) target = g; });
-			if (target != go) Console.WriteLine("the touch falls on " + target.name);
-			Send(target, "OnPress", true);
-			Send(target, "OnPress", false);
-			Send(target, "OnClick", null);
+			Send(go, "OnPress", true);
+			Send(go, "OnPress", false);
+			Send(go, "OnClick", null);
 			return true;
 		}
 
