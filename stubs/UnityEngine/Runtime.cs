@@ -1,6 +1,6 @@
 // Stand-in for the game engine's runtime services: Application (scene loads, quit), Time, Input
 // from typed commands, Screen, PlayerPrefs in one text file, Debug to standard output, GUILayout for
-// OnGUI, Handheld, the attributes scripts use, and the UnityEngine.UI namespace.
+// OnGUI, Handheld and the attributes scripts use.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -157,10 +157,4 @@ namespace UnityEngine
 		public Type type;
 		public RequireComponent(Type type) { this.type = type; }
 	}
-}
-
-namespace UnityEngine.UI
-{
-	// The namespace that Admob and Adpos name in a using; they use nothing from it.
-	internal static class Namespace { }
 }
