@@ -176,8 +176,7 @@ public class ElementHUD : MonoBehaviour {
 				if(PhotonNetwork.connected){
 					PhotonNetwork.Disconnect();
 				}
-				// Scene 1 is the main menu scene.
-				Application.LoadLevel(1);			
+				Application.LoadLevel((int)GameManager.Scenes.eMainMenu);			
 			break;
 			
 		case ElementHud.eNextLevel:

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Counts down the inspector-set delay, then loads scene index 1 and starts the GameManager audio.
+/// Counts down the inspector-set delay, then loads the main menu and starts the GameManager audio.
 /// </summary>
 public class logoMitato : MonoBehaviour {
 
@@ -14,7 +14,7 @@ public class logoMitato : MonoBehaviour {
         if (_timeStamp <= 0)
         {
             enabled = false;
-            Application.LoadLevel(1);
+            Application.LoadLevel((int)GameManager.Scenes.eMainMenu);
             GameObject.Find("GameManager").GetComponent<AudioSource>().Play();
         }
     }
