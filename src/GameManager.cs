@@ -243,7 +243,7 @@ public class GameManager : MonoBehaviour {
 			}else{
 				// Past the world's last level it wraps to level 1 of the next world.
 				if(_levelSelected>_levelsPerWorld){
-					_levelSelected=1;
+					_levelSelected=baseLevel;
 					_worldSelected++;
 					if(_worldSelected>_worldUnlocked){
 						return (int)GameManager.Scenes.eMainMenu;
@@ -319,7 +319,7 @@ public class GameManager : MonoBehaviour {
 			    // to 1..levelsPerWorld so it never passes the world's end.
 			    if (_worldSelected == _worldUnlocked)
 			        _levelUnlocked = Mathf.Max (_levelUnlocked, _levelSelected + 1);
-			    _levelUnlocked = Mathf.Clamp (_levelUnlocked, 1, _levelsPerWorld);
+			    _levelUnlocked = Mathf.Clamp (_levelUnlocked, baseLevel, _levelsPerWorld);
 
 				raceSuccessList = _raceSuccessChampionship;
 				raceSuccessTimeList = _raceSuccessChampionshipTime;
@@ -371,7 +371,7 @@ public class GameManager : MonoBehaviour {
 
 			if (complete && _worldSelected == _worldUnlocked) {
 				_worldUnlocked++;
-				_levelUnlocked = 1;
+				_levelUnlocked = baseLevel;
 				// Achievement names run one ahead of the world just finished.
 				ReportAchievement (_worldSelected);
 
@@ -623,7 +623,7 @@ public class GameManager : MonoBehaviour {
 		{
 			_worldUnlocked=1;
 			_bikesUnlocked=1;
-			_levelUnlocked=1;
+			_levelUnlocked=baseLevel;
 			_volume=true;
 			_vibration=true;
 			for(int i=1;i<=(_levelsPerWorld*_numWorlds);i++)
