@@ -57,7 +57,7 @@ public class CreateRoom : MonoBehaviour {
 		{
 			PhotonNetwork.JoinRandomRoom();
 			myPhotonRoom.isJoining = true; 
-			PhotonNetwork.playerName = inputUser.value.ToString();
+			PhotonNetwork.playerName = inputUser.value;
 
 			SaveInputvalues();
 			ShowPanelLobby();
@@ -70,7 +70,7 @@ public class CreateRoom : MonoBehaviour {
 
 	void JoinRoom()
 	{
-		string roomName = inputRoom.value.ToString();
+		string roomName = inputRoom.value;
 		bool exist = false;
 
 		RoomInfo[] roomList = PhotonNetwork.GetRoomList();
@@ -88,7 +88,7 @@ public class CreateRoom : MonoBehaviour {
 		if(exist)
 		{
 			PhotonNetwork.JoinRoom(roomName);
-			PhotonNetwork.playerName = inputUser.value.ToString();
+			PhotonNetwork.playerName = inputUser.value;
 
 			SaveInputvalues();
 
@@ -103,7 +103,7 @@ public class CreateRoom : MonoBehaviour {
 
 	void CreateRooms()
 	{
-		string roomName = inputRoom.value.ToString();
+		string roomName = inputRoom.value;
 		bool exist = false;
 
 		RoomInfo[] roomList = PhotonNetwork.GetRoomList();
@@ -123,7 +123,7 @@ public class CreateRoom : MonoBehaviour {
 			GameManager.getPtr().setRoomName(roomName);
 
 			myPhotonRoom.isJoining = false; 
-			PhotonNetwork.playerName = inputUser.value.ToString();
+			PhotonNetwork.playerName = inputUser.value;
 			SaveInputvalues();
 
 			// Delays the world panel one second while the camera animation runs.
@@ -143,8 +143,8 @@ public class CreateRoom : MonoBehaviour {
 
 	void SaveInputvalues()
 	{
-		PlayerPrefs.SetString("RoomName", inputRoom.value.ToString());  
-		PlayerPrefs.SetString("PlayerName", inputUser.value.ToString());  
+		PlayerPrefs.SetString("RoomName", inputRoom.value);  
+		PlayerPrefs.SetString("PlayerName", inputUser.value);  
 	}
 
 	void LoadInputvalues()
