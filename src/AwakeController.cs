@@ -138,10 +138,10 @@ public class AwakeController : MonoBehaviour {
                 Destroy(part);
             }
 
-            PhotonView getView = child.GetComponent<PhotonView>();
-            if (getView != null)
+            PhotonView childView = child.GetComponent<PhotonView>();
+            if (childView != null)
             {
-                Destroy(getView);
+                Destroy(childView);
             }
 
             if (child.collider)

@@ -12,9 +12,9 @@ public class FillLevelStars : MonoBehaviour {
 			Stars[i].SetActive(false);
 		}
 
-		int levelShorted = Convert.ToInt32(gameObject.name.Substring(7,2));
+		int level = Convert.ToInt32(gameObject.name.Substring(7,2));
 
-		int starsToCompleted = GameManager.getPtr().getLevelStars(levelShorted);
+		int starsToCompleted = GameManager.getPtr().getLevelStars(level);
 
 		// The star count must be 0 to 3; a higher value runs past the Stars array.
 		for(int i=0; i<starsToCompleted; i++){
@@ -27,9 +27,9 @@ public class FillLevelStars : MonoBehaviour {
 			Stars[i].SetActive(false);
 		}
 		
-		int levelShorted = Convert.ToInt32(gameObject.name.Substring(7,2));
+		int level = Convert.ToInt32(gameObject.name.Substring(7,2));
 		
-		int starsToCompleted = GameManager.getPtr().getLevelStars(levelShorted);
+		int starsToCompleted = GameManager.getPtr().getLevelStars(level);
 		
 		for(int i=0; i<starsToCompleted; i++){
 			Stars[i].SetActive(true);

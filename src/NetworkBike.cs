@@ -32,17 +32,17 @@ public class NetworkBike : Photon.MonoBehaviour {
 
             // Data order is set by PhotonPlay.SpawnMyBike: bike index, bike skin index, character
             // index.
-            int data0 = (int)instantiationData[0];
-            Debug.Log("data0 is: " + data0);
+            int selectedBike = (int)instantiationData[0];
+            Debug.Log("selectedBike is: " + selectedBike);
 
-            int data1 = (int)instantiationData[1];
-            Debug.Log("data1 is: " + data1);
+            int selectedBikeSkin = (int)instantiationData[1];
+            Debug.Log("selectedBikeSkin is: " + selectedBikeSkin);
 
-            int data2 = (int)instantiationData[2];
-            Debug.Log("data1 is: " + data2);
+            int selectedCharacter = (int)instantiationData[2];
+            Debug.Log("selectedCharacter is: " + selectedCharacter);
 
-            RefreshPilotSkin(data2);
-            RefreshBikeSkin(data0, data1);
+            RefreshPilotSkin(selectedCharacter);
+            RefreshBikeSkin(selectedBike, selectedBikeSkin);
         }
         else
         {

@@ -59,10 +59,10 @@ public class PhotonRoom : MonoBehaviour {
         {
             Debug.Log("PhotonRoom. MasterClient has detected an incoming connection.");
 
-            int worldLevel = GameManager.getPtr().getSelectedWorld();
-            int levelLevel = GameManager.getPtr().getSelectedLevel();
+            int world = GameManager.getPtr().getSelectedWorld();
+            int level = GameManager.getPtr().getSelectedLevel();
 
-            Vector2 wl = new Vector2(worldLevel, levelLevel);
+            Vector2 wl = new Vector2(world, level);
 
             Debug.Log("PhotonRoom. Mandando RPC.");
 
