@@ -14,10 +14,10 @@ public class BotonFacebook : MonoBehaviour
 
     void PostMessage()
     {
-        Debug.Log("Facebook - PostMessage: IsAuntifivated?");
+        Debug.Log("Facebook - PostMessage: IsAuthenticated?");
 
         // A failed or unfinished login means nothing is posted and no error is shown.
-        if (FacebookMngrv2.IsAuntifivated == true)
+        if (FacebookMngrv2.IsAuthenticated == true)
         {
             Debug.Log("Facebook - PostMessage: posting screenshoot");
             Singletone<FacebookMngrv2>.instance.onPostPanel = onPostPanel;
@@ -35,7 +35,7 @@ public class BotonFacebook : MonoBehaviour
         if (enabled == true)
             if (isPressed == false)
             {
-                if (FacebookMngrv2.IsAuntifivated == false)
+                if (FacebookMngrv2.IsAuthenticated == false)
                 {
                     Singletone<FacebookMngrv2>.instance.Connect();
                     // Login is not awaited; the post is retried after three seconds and is skipped

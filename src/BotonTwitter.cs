@@ -18,9 +18,9 @@ public class BotonTwitter : MonoBehaviour
 
     void PostMessage()
     {
-        Debug.Log("Twitter - PostMessage: IsAuntificated?");
+        Debug.Log("Twitter - PostMessage: IsAuthenticated?");
 
-        if (TwitterMngrv2.IsAuntifivated == true)
+        if (TwitterMngrv2.IsAuthenticated == true)
         {
             Debug.Log("Twitter: posting screenshoot.");
             Singletone<TwitterMngrv2>.instance.onPostPanel = onPostPanel;
@@ -28,7 +28,7 @@ public class BotonTwitter : MonoBehaviour
             if (postScreenshoot == true)
                 Singletone<TwitterMngrv2>.instance.PostScreenShoot(text, image);                // postScreenchoot is True
             else
-                Singletone<TwitterMngrv2>.instance.PostMgs("Hi there, testing Bubase Hero..."); // postScreenchoot is False
+                Singletone<TwitterMngrv2>.instance.PostMsg("Hi there, testing Bubase Hero..."); // postScreenchoot is False
         }
 
     }
@@ -38,7 +38,7 @@ public class BotonTwitter : MonoBehaviour
         // Acts on release only, and only while the component is enabled.
         if (enabled == true)
             if (isPressed == false)
-                if (TwitterMngrv2.IsAuntifivated == false)
+                if (TwitterMngrv2.IsAuthenticated == false)
                 {
                     Singletone<TwitterMngrv2>.instance.Login();
                     // The post runs three seconds after the login request and is dropped if login

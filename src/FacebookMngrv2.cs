@@ -6,12 +6,12 @@ using UnityEngine;
 /// </summary>
 public class FacebookMngrv2 : MonoBehaviour {
 
-	public static bool IsAuntifivated = false;
+	public static bool IsAuthenticated = false;
 	public GameObject onPostPanel;
 
 	public void Connect() {
 		SocialNetwork.Facebook.Login();
-		IsAuntifivated = SocialNetwork.Facebook.signedIn;
+		IsAuthenticated = SocialNetwork.Facebook.signedIn;
 	}
 
 	public void PostMessage(string text) {

@@ -6,15 +6,15 @@ using UnityEngine;
 /// </summary>
 public class TwitterMngrv2 : MonoBehaviour {
 
-	public static bool IsAuntifivated = false;
+	public static bool IsAuthenticated = false;
 	public GameObject onPostPanel;
 
 	public void Login() {
 		SocialNetwork.Twitter.Login();
-		IsAuntifivated = SocialNetwork.Twitter.signedIn;
+		IsAuthenticated = SocialNetwork.Twitter.signedIn;
 	}
 
-	public void PostMgs(string text) {
+	public void PostMsg(string text) {
 		Posted(SocialNetwork.Twitter.Post(text, null));
 	}
 

@@ -56,7 +56,7 @@ public class ServicesTests
 	public void SharingSignsInFirstThenPostsAndShowsThePostedPanel()
 	{
 		Game.Start();
-		FacebookMngrv2.IsAuntifivated = TwitterMngrv2.IsAuntifivated = false;
+		FacebookMngrv2.IsAuthenticated = TwitterMngrv2.IsAuthenticated = false;
 		Game.Run("press Facebook");
 		Assert.True(SocialNetwork.Facebook.signedIn);
 		Assert.Empty(SocialNetwork.Facebook.posts);
