@@ -88,12 +88,11 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		public int width, height;
-		internal bool read;
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { this.width = width; this.height = height; name = "Texture2D " + width + "x" + height; }
 		public Texture2D(string name) { this.name = name; }
 
 		/// <summary>Nothing is rendered, so the screen reads as blank pixels.</summary>
-		public void ReadPixels(Rect source, int destX, int destY) { read = true; name = "screenshot " + (int)source.width + "x" + (int)source.height; }
+		public void ReadPixels(Rect source, int destX, int destY) { name = "screenshot " + (int)source.width + "x" + (int)source.height; }
 		public void Apply() { }
 	}
 
@@ -152,8 +151,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
-		public Collider collider;
 	}
 
 	public static class Physics
@@ -181,7 +178,7 @@ namespace UnityEngine
 				if (!miss && near < best)
 				{
 					best = near;
-					hit = new RaycastHit { point = origin + direction * near, distance = near, collider = c };
+					hit = new RaycastHit { point = origin + direction * near };
 				}
 			}
 			return best < float.MaxValue;

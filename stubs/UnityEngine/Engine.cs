@@ -59,7 +59,7 @@ namespace UnityEngine
 			foreach (GameObject go in live.ToArray()) DestroyNow(go);
 			live.Clear(); invokes.Clear(); toDestroy.Clear(); touching.Clear(); Errors.Clear();
 			levelToLoad = -1; Quit = false;
-			Time.timeScale = 1; Time.time = 0; Time.frameCount = 0;
+			Time.timeScale = 1; Time.time = 0;
 			Input.Clear();
 			PlayerPrefs.Reload();
 			if (Resetting != null) Resetting();
@@ -236,7 +236,6 @@ namespace UnityEngine
 			Triggers();
 			Input.EndFrame();
 			Time.time += Time.deltaTime;
-			Time.frameCount++;
 			EndOfFrame();
 		}
 
@@ -375,18 +374,7 @@ namespace UnityEngine
 				string message = touching.Contains(pair.Key) ? "OnTriggerStay" : "OnTriggerEnter";
 				Touch(pair.Value, message);
 			}
-			foreach (string key in touching.Where(k => !now.ContainsKey(k)).ToArray())
-			{
-				string[] ids = key.Split(':');
-				Collider a = FindCollider(ids[0]), b = FindCollider(ids[1]);
-				if (a && b) Touch(new[] { a, b }, "OnTriggerExit");
-			}
 			touching = new HashSet<string>(now.Keys);
-		}
-
-		static Collider FindCollider(string id)
-		{
-			return Live().SelectMany(go => go.components.OfType<Collider>()).FirstOrDefault(c => c.GetInstanceID().ToString() == id);
 		}
 
 		static void Touch(Collider[] pair, string message)

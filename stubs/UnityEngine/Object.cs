@@ -137,10 +137,8 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public T[] GetComponents<T>() where T : Component { return gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
-		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 		public void BroadcastMessage(string methodName, object value = null) { gameObject.BroadcastMessage(methodName, value); }
 
 		public AudioSource audio { get { return gameObject.audio; } }
@@ -162,7 +160,6 @@ namespace UnityEngine
 		internal bool awoken, started, on;
 
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Pending(this, methodName, Time.time + time)); }
-		public void CancelInvoke() { Engine.invokes.RemoveAll(p => p.target == this); }
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(p => p.target == this && p.method == methodName); }
 	}
 

@@ -28,7 +28,6 @@ namespace UnityEngine
 		public static float timeScale = 1;
 		/// <summary>Scaled seconds since the start.</summary>
 		public static float time { get; internal set; }
-		public static int frameCount { get; internal set; }
 		public static float deltaTime { get { return Engine.FrameTime * timeScale; } }
 	}
 
